@@ -6,6 +6,8 @@ public class Share : MonoBehaviour
 {
 	string _Path;
 
+	public GameObject Menu;
+
 	
 	// Use this for initialization
 	void Start () 
@@ -32,11 +34,12 @@ public class Share : MonoBehaviour
 			return;
 		}
 
+		Menu.SetActive(true);
 	}
 	
 	public void CloseMenu()
 	{
-
+		Menu.SetActive(false);
 	}
 
 	#region Share 関連

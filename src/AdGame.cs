@@ -1,0 +1,6 @@
+///<summary>
+///ステージの広告(メニューのハーフバナーと同じく、読み込まれたシーンのもの)
+///</summary>
+public class AdGame : AdHalfBannerMenu
+{
+}

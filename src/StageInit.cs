@@ -1,0 +1,24 @@
+using UnityEngine;
+
+///<summary>
+///ステージの開始(暗転からの明転と読み込み画面)
+///</summary>
+public class StageInit : MonoBehaviour
+{
+	///<summary>読み込み画面を出すか</summary>
+	public static bool ShowLoad = false;
+	
+	public GameObject Loading;
+	
+	///<summary>初期化</summary>
+	private void Start()
+	{
+		Loading.SetActive(ShowLoad);
+		
+		Singleton<FadeManager>.Instance.BlackIn(0.5f, () =>
+		{
+			ShowLoad = false;
+			Loading.SetActive(false);
+		});
+	}
+}
