@@ -35,7 +35,8 @@ namespace UnityEngine
 		private T Log<T>(string member, object[] args)
 		{
 			Log(member, args);
-			return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(_Class + "." + member + "()") : default(T);
+			string result = _Class + "." + member + (args == null ? string.Empty : "()");
+			return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(result) : default(T);
 		}
 
 		private void Log(string member, object[] args)

@@ -87,6 +87,14 @@ namespace UnityEngine
 		{
 			T c = new T();
 			c._GameObject = this;
+			// As Unity's serializer does, public fields of [Serializable] classes are never null.
+			foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
+			{
+				if (f.GetValue(c) == null && (f.FieldType.Attributes & TypeAttributes.Serializable) != 0 && f.FieldType.IsClass && f.FieldType.GetConstructor(Type.EmptyTypes) != null)
+				{
+					f.SetValue(c, Activator.CreateInstance(f.FieldType));
+				}
+			}
 			_Components.Add(c);
 			if (c is MonoBehaviour b) { Engine.Added(b); }
 			return c;
@@ -95,16 +103,16 @@ namespace UnityEngine
 		public T GetComponent<T>() { return _Components.OfType<T>().FirstOrDefault(); }
 		public T[] GetComponents<T>() { return _Components.OfType<T>().ToArray(); }
 
-		/// <summary>Calls the method of that name on every behaviour of the object.</summary>
+		/// <summary>Calls the method of that name, taking the value if one is given, on every behaviour of the object.</summary>
 		public void SendMessage(string methodName, object value = null)
 		{
 			bool received = false;
 			foreach (MonoBehaviour b in GetComponents<MonoBehaviour>())
 			{
 				MethodInfo m = Engine.FindMethod(b.GetType(), methodName);
-				if (m == null) { continue; }
-				ParameterInfo[] p = m.GetParameters();
-				m.Invoke(b, p.Length == 0 ? null : new[] { value == null || p[0].ParameterType.IsInstanceOfType(value) ? value : Convert.ChangeType(value, p[0].ParameterType) });
+				ParameterInfo[] p = m?.GetParameters();
+				if (m == null || p.Length != (value == null ? 0 : 1)) { continue; }
+				m.Invoke(b, value == null ? null : new[] { Convert.ChangeType(value, p[0].ParameterType) });
 				received = true;
 			}
 			if (!received) { Debug.Log(string.Format("SendMessage {0} has no receiver!", methodName)); }

@@ -130,20 +130,36 @@ namespace UnityEngine
 
 	public class AudioClip : Object
 	{
-		public AudioClip(string name) { this.name = name; }
+		public readonly float length;
+		public AudioClip(string name, float length) { this.name = name; this.length = length; }
 	}
 
-	/// <summary>No speaker here: playing and stopping are logged, the state is kept.</summary>
+	/// <summary>No speaker here: playing and stopping are logged; a clip not looped ends after its length.</summary>
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		public bool isPlaying { get; private set; }
+		public bool loop;
+		private bool _Playing;
+		private double _End;
 
-		public void Play() { isPlaying = true; Debug.Log("Sound: play " + clip?.name); }
-		public void Stop() { if (isPlaying) { Debug.Log("Sound: stop " + clip?.name); } isPlaying = false; }
-		public void Pause() { isPlaying = false; }
-		public void UnPause() { isPlaying = true; }
+		public bool isPlaying { get { return _Playing && (loop || Engine.Now < _End); } }
+
+		public void Play()
+		{
+			_Playing = true;
+			_End = Engine.Now + clip.length;
+			Debug.Log("Sound: play " + clip.name);
+		}
+
+		public void Stop()
+		{
+			if (isPlaying) { Debug.Log("Sound: stop " + clip.name); }
+			_Playing = false;
+		}
+
+		public void Pause() { _Playing = false; }
+		public void UnPause() { _Playing = true; }
 	}
 
 	public class Animator : Behaviour
