@@ -13,6 +13,8 @@ public class StageInit : MonoBehaviour
 	///<summary>初期化</summary>
 	private void Start()
 	{
+		// メニューの確認ダイアログの表示フラグを持ち越さない
+		UIHelper.IsShowUI = false;
 		Loading.SetActive(ShowLoad);
 		
 		Singleton<FadeManager>.Instance.BlackIn(0.5f, () =>
