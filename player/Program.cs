@@ -2,6 +2,7 @@
 // and turns typed commands (one a line, '#' starts a comment) into a user's taps and keys.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -49,9 +50,9 @@ public static class Player
 				break;
 			case "back": Engine.Back(); break;
 			case "drag":
-				if (words.Length < 2 || !Engine.Drag(words[0], float.Parse(words[1]))) { Console.WriteLine("(no scroll list: " + rest + ")"); }
+				if (words.Length < 2 || !Engine.Drag(words[0], float.Parse(words[1], CultureInfo.InvariantCulture))) { Console.WriteLine("(no scroll list: " + rest + ")"); }
 				break;
-			case "wait": Engine.Run(float.Parse(rest)); return;
+			case "wait": Engine.Run(float.Parse(rest, CultureInfo.InvariantCulture)); return;
 			case "pause": Engine.Pause(true); break;
 			case "resume": Engine.Pause(false); break;
 			case "send":
