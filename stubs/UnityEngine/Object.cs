@@ -32,8 +32,7 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj)
 		{
-			if (obj is GameObject go) { go.DestroyTree(); }
-			else if (obj is Component c && c) { c.gameObject._Components.Remove(c); c.Kill(); }
+			(obj as GameObject)?.DestroyTree();
 		}
 
 		public static void DontDestroyOnLoad(Object obj)
@@ -73,7 +72,6 @@ namespace UnityEngine
 		internal GameObject(string name, Func<GameObject> builder) { this.name = name; _Builder = builder; }
 
 		public Transform transform { get { return (Transform)_Components[0]; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return _Active; } }
 		public bool activeInHierarchy { get { return _Active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
@@ -90,7 +88,7 @@ namespace UnityEngine
 			// As Unity's serializer does, public fields of [Serializable] classes are never null.
 			foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
 			{
-				if (f.GetValue(c) == null && (f.FieldType.Attributes & TypeAttributes.Serializable) != 0 && f.FieldType.IsClass && f.FieldType.GetConstructor(Type.EmptyTypes) != null)
+				if (f.GetValue(c) == null && f.FieldType.IsDefined(typeof(SerializableAttribute), false) && f.FieldType.IsClass && f.FieldType.GetConstructor(Type.EmptyTypes) != null)
 				{
 					f.SetValue(c, Activator.CreateInstance(f.FieldType));
 				}
@@ -146,11 +144,9 @@ namespace UnityEngine
 		public GameObject gameObject { get { return _GameObject; } }
 		public Transform transform { get { return _GameObject.transform; } }
 		public override string name { get { return _GameObject.name; } set { _GameObject.name = value; } }
-		public string tag { get { return _GameObject.tag; } set { _GameObject.tag = value; } }
 
 		public T GetComponent<T>() { return _GameObject.GetComponent<T>(); }
 		public T[] GetComponents<T>() { return _GameObject.GetComponents<T>(); }
-		public void SendMessage(string methodName, object value = null) { _GameObject.SendMessage(methodName, value); }
 
 		internal virtual void Kill() { _Destroyed = true; }
 	}
@@ -184,7 +180,7 @@ namespace UnityEngine
 		public Vector3 localPosition;
 		public Vector3 localScale = new Vector3(1, 1, 1);
 
-		public Transform parent { get { return _Parent; } set { SetParent(value); } }
+		public Transform parent { get { return _Parent; } }
 		public Transform root { get { return _Parent == null ? this : _Parent.root; } }
 		public int childCount { get { return _Children.Count; } }
 
@@ -198,9 +194,7 @@ namespace UnityEngine
 
 		public Transform GetChild(int index) { return _Children[index]; }
 
-		public Transform Find(string name) { return _Children.FirstOrDefault(c => c.name == name); }
-
-		public Transform FindChild(string name) { return Find(name); }
+		public Transform FindChild(string name) { return _Children.FirstOrDefault(c => c.name == name); }
 	}
 
 	public class RectTransform : Transform
