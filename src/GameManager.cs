@@ -24,6 +24,8 @@ public class GameManager : Singleton<GameManager>
 	///<summary>初期化</summary>
 	private void Start()
 	{
+		Singleton<SoundManager>.Instance.PlayBgm(SoundManager.Bgm.Game, Define.SEC_BGM_FADE);
+		
 		// 挑んでいるレベルの更新
 		if (Singleton<SaveManager>.Instance.Stage.EnterLevel < Level)
 		{

@@ -172,6 +172,7 @@ public class JobTests : PlayerTest
 		Assert.Equal("2階", TextOf("StageName"));
 		Assert.False(Singleton<GameManager>.Instance.IsLoading);
 		Assert.Null(Find("Loading"));
+		Assert.True(Bgm(SoundManager.Bgm.Game).isPlaying);
 
 		Do("back");
 		Assert.NotNull(Find("RetryHud"));
@@ -186,6 +187,7 @@ public class JobTests : PlayerTest
 		Assert.True(Logged("Nend: interstitial shown"));
 		Do("wait 1");
 		Assert.Equal("menu", Engine.SceneName);
+		Assert.True(Bgm(SoundManager.Bgm.Menu).isPlaying);
 	}
 
 	[Fact]
