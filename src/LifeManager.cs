@@ -94,7 +94,7 @@ public class LifeManager : Singleton<LifeManager>
 			CalcLifeTime();
 			
 			// 次回復時間
-			DateTime span = new DateTime( this.NowTime.Ticks - _RecovaryStartTime );
+			TimeSpan span = new TimeSpan( this.NowTime.Ticks - _RecovaryStartTime );
 			LifeRestSec = Utility.Ticks2Sec( span.Ticks );
 			// Elapsed time at or past one interval shows a full interval; otherwise this counts
 			// down the seconds left.
@@ -123,7 +123,7 @@ public class LifeManager : Singleton<LifeManager>
 
 
 		// 時差をライフ数に変換する
-		long span = new DateTime( this.NowTime.Ticks - _RecovaryStartTime ).Ticks;
+		long span = new TimeSpan( this.NowTime.Ticks - _RecovaryStartTime ).Ticks;
 		// Whole intervals passed, truncated; with a 600 s interval, 1500 s elapsed gives 2.
 		int recLife = (int)( span / Utility.Sec2Ticks( Define.LIFE_REC_SEC ) );
 	
@@ -257,6 +257,12 @@ public class LifeManager : Singleton<LifeManager>
 				Life --;
 				// Keeps the life at zero or above when the penalty hits an empty count.
 				Life = Math.Max( Life, 0 );
+				
+				// 回復開始時刻の記録
+				if( Singleton<SaveManager>.Instance.Game.TimeStamp == 0 )
+				{
+					Singleton<SaveManager>.Instance.Game.TimeStamp = this.NowTime.Ticks;
+				}
 				
 				// ペナルティ解除
 				Singleton<SaveManager>.Instance.Game.Penalty = false;

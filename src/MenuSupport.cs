@@ -151,7 +151,7 @@ public class MenuSupport : MonoBehaviour
 		if (Singleton<SaveManager>.Instance.Game.TimeStampMovie > 0)
 		{
 			// タイムスタンプからの経過時間
-			DateTime past = new DateTime(Singleton<LifeManager>.Instance.NowTime.Ticks - Singleton<SaveManager>.Instance.Game.TimeStampMovie);
+			TimeSpan past = new TimeSpan(Singleton<LifeManager>.Instance.NowTime.Ticks - Singleton<SaveManager>.Instance.Game.TimeStampMovie);
 			int sec = Utility.Ticks2Sec(past.Ticks);
 			
 			// Buttons unlock only once elapsed seconds exceed MenuMovie.Interval.

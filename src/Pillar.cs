@@ -127,7 +127,7 @@ public class Pillar : MonoBehaviour
 			child.localScale = scl;
 			
 			//レイヤー調整
-			MeshRenderer nhMeshRenderer = GetComponent<MeshRenderer>();
+			MeshRenderer nhMeshRenderer = meshfilter.GetComponent<MeshRenderer>();
 
 			if(nhMeshRenderer)
 			{ 

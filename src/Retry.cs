@@ -28,7 +28,7 @@ public class Retry : MonoBehaviour
 			{
 				OnTouchButton();
 			}
-			else if (Hud.activeSelf)
+			else if (Hud != null && Hud.activeSelf)
 			{
 				OnCancel();
 			}

@@ -22,8 +22,7 @@ public class ShowLife : MonoBehaviour
 		
 		if (Singleton<LifeManager>.Instance.Life < Singleton<LifeManager>.Instance.LifeMax)
 		{
-			// Seconds are not zero-padded here, so 65 seconds reads "(1:5)".
-			TextLifeTime.text = string.Format("({0}:{1})", Singleton<LifeManager>.Instance.LifeRestSec / 60, Singleton<LifeManager>.Instance.LifeRestSec % 60);
+			TextLifeTime.text = string.Format("({0}:{1:00})", Singleton<LifeManager>.Instance.LifeRestSec / 60, Singleton<LifeManager>.Instance.LifeRestSec % 60);
 		}
 		else
 		{

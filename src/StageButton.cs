@@ -108,7 +108,7 @@ public class StageButton : MonoBehaviour
 		
 		// Each stage owns 1/StageMax of the normalized range, e.g. 4 stages put index 2 at 0.5.
 		float h = 1f / StageMax;
-		_ScrollPos = h * SelectedIndex;
+		if (SelectedIndex >= 0) { _ScrollPos = h * SelectedIndex; }
 		_Scroll.verticalNormalizedPosition = _ScrollPos;
 	}
 	

@@ -7,6 +7,8 @@ using NendUnityPlugin.AD;
 public class Top : MonoBehaviour
 {
 	public GameObject ExitMenu;
+	///<summary>前のフレームで終了メニューを表示していたか</summary>
+	private bool _IsShowExitMenu;
 	
 	///<summary>初期化</summary>
 	private void Start()
@@ -22,7 +24,7 @@ public class Top : MonoBehaviour
 		if (UIHelper.OnBackKey())
 		{
             // Back key toggles the exit menu; any other release of the mouse or a touch starts the
-            // game.
+            // game, unless the exit menu was shown in the last frame (a tap on its buttons is one).
             if (ExitMenu.activeSelf)
             {
                 OnCancelExit();
@@ -34,10 +36,11 @@ public class Top : MonoBehaviour
                 UIHelper.IsShowUI = true;
             }
 		}
-		else if (Input.GetMouseButtonUp(0))
+		else if (Input.GetMouseButtonUp(0) && !_IsShowExitMenu)
 		{
 			OnStart();
 		}
+		_IsShowExitMenu = ExitMenu.activeSelf;
 	}
 	
 	///<summary>開始する</summary>

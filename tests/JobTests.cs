@@ -17,10 +17,13 @@ public class JobTests : PlayerTest
 		Do("wait 1", "back");
 		Assert.Equal(1f, Bgm(SoundManager.Bgm.Top).volume);
 		Assert.NotNull(Find("ExitMenu"));
+		Do("tap", "wait 1");
+		Assert.NotNull(Find("ExitMenu"));
 		Do("back");
 		Assert.Null(Find("ExitMenu"));
-		Do("back", "tap ExitNo");
+		Do("back", "tap ExitNo", "wait 1");
 		Assert.Null(Find("ExitMenu"));
+		Assert.Equal("top", Engine.SceneName);
 
 		ToMenu();
 		Assert.Equal("menu", Engine.SceneName);
@@ -108,6 +111,17 @@ public class JobTests : PlayerTest
 		LifeManager.BootupDate = DateTime.MinValue;
 		Player.Start(Path.GetDirectoryName(Define.SAVE_FILE));
 		Assert.Equal(5, Life.Life);
+
+		// The clock set back an hour after a life was spent.
+		Life.SubLife();
+		Save.Game.TimeStamp = DateTime.Now.AddHours(1).Ticks;
+		Save.Save();
+		LifeManager.BootupDate = DateTime.MinValue;
+		Player.Start(Path.GetDirectoryName(Define.SAVE_FILE));
+		Do("tap", "wait 2");
+		Assert.False(Logged("Exception"));
+		Assert.Equal("4", TextOf("TextLife"));
+		Assert.InRange(Life.LifeRestSec, Define.LIFE_REC_SEC + 3595, Define.LIFE_REC_SEC + 3600);
 	}
 
 	[Fact]
@@ -143,6 +157,12 @@ public class JobTests : PlayerTest
 		Do("wait 0.1", "tap SupportTwitter", "wait 1");
 		Assert.True(Logged("putExtra(\"android.intent.extra.TEXT\", \"1階で詰まっています。助けて！\")"));
 		Assert.Equal(3, Save.Stage.ReleaseLevel);
+
+		// The clock set back an hour after the video.
+		Save.Game.TimeStampMovie = Life.NowTime.AddHours(1).Ticks;
+		Do("tap Support");
+		Assert.False(Find("SupportVideo").GetComponent<Button>().interactable);
+		Assert.StartsWith("あと89分", TextOf("SupportTime"));
 	}
 
 	[Fact]

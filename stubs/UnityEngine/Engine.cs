@@ -69,12 +69,13 @@ namespace UnityEngine
 
 		public static void Tap() { _Tapped = true; }
 
-		/// <summary>Clicks the active button named so, or labelled so by a child Text.</summary>
+		/// <summary>Clicks the active button named so, or labelled so by a child Text; Input reports the tap's release in the next frame too.</summary>
 		public static bool Click(string name)
 		{
 			Button button = Objects.Where(o => o.activeInHierarchy && (o.name == name || Label(o) == name))
 				.Select(o => o.GetComponent<Button>()).FirstOrDefault(b => b != null);
 			if (button == null || !button.interactable || !button.enabled) { return false; }
+			_Tapped = true;
 			button.onClick.Invoke();
 			return true;
 		}
