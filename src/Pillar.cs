@@ -127,11 +127,11 @@ public class Pillar : MonoBehaviour
 			child.localScale = scl;
 			
 			//レイヤー調整
-			MeshRenderer nhMeshRenderer = meshfilter.GetComponent<MeshRenderer>();
+			MeshRenderer meshRenderer = meshfilter.GetComponent<MeshRenderer>();
 
-			if(nhMeshRenderer)
+			if(meshRenderer)
 			{ 
-      			nhMeshRenderer.sortingOrder = Sort;
+      			meshRenderer.sortingOrder = Sort;
 			}
 
 				
