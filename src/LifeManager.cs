@@ -4,12 +4,12 @@ using System;
 public class LifeManager : Singleton<LifeManager>
 {
 	/// <summary>
-	/// BootupDate and RevBootupDate pair a wall-clock time with realtimeSinceStartup read at the
+	/// BootupDate and BootupRealtime pair a wall-clock time with realtimeSinceStartup read at the
 	/// same moment; both are static, so the first Start sets them once per run and later instances
 	/// reuse them.
 	/// </summary>
 	public static System.DateTime BootupDate = DateTime.MinValue; 
-	public static float RevBootupDate { get; set; } 
+	public static float BootupRealtime { get; set; } 
 
 	/// <summary>
 	/// ライフ
@@ -36,7 +36,7 @@ public class LifeManager : Singleton<LifeManager>
 	{
 		// Current time is the boot wall-clock plus real elapsed seconds, so changing the device
 		// clock after launch does not move it.
-		get { return BootupDate.AddSeconds (Time.realtimeSinceStartup - RevBootupDate); }
+		get { return BootupDate.AddSeconds (Time.realtimeSinceStartup - BootupRealtime); }
 	}
 
 	/// <summary>
@@ -67,7 +67,7 @@ public class LifeManager : Singleton<LifeManager>
 		if( BootupDate == DateTime.MinValue)
 		{
 			BootupDate = DateTime.Now;
-			RevBootupDate = Time.realtimeSinceStartup;
+			BootupRealtime = Time.realtimeSinceStartup;
 		}
 
 		// Queued callbacks such as the penalty run before the recovery time is read and recovery
