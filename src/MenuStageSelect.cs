@@ -34,7 +34,7 @@ public class MenuStageSelect : MenuScroll
 			int no = i;
 			int level = i + 1;
 			
-			GameObject instance = (GameObject)Instantiate(prefab);
+			GameObject instance = Instantiate(prefab);
 			instance.transform.SetParent(transform, false);
 			
 			MenuStageFloor floor = instance.GetComponent<MenuStageFloor>();
@@ -91,7 +91,7 @@ public class MenuStageSelect : MenuScroll
 	{
 		for (int i = 0; i < num; i++)
 		{
-			GameObject instance = (GameObject)Instantiate(prefab);
+			GameObject instance = Instantiate(prefab);
 			instance.transform.SetParent(transform, false);
 			
 			MenuStageFloor floor = instance.GetComponent<MenuStageFloor>();

@@ -165,7 +165,7 @@ public class SoundManager : Singleton<SoundManager>
 		
 		// 鳴らす曲の設定
 		_PlayingBgm = ( int )bgm;
-		_CurrentBgm = _Bgm[( int )_PlayingBgm];
+		_CurrentBgm = _Bgm[_PlayingBgm];
 
 		_CurrentBgm.Play();
 

@@ -39,7 +39,7 @@ public class StageButton : MonoBehaviour
 		// ボタン追加
 		for (int i = StageMax - 1; i >= 0; i--)
 		{
-			GameObject instance = (GameObject)Instantiate(prefab);
+			GameObject instance = Instantiate(prefab);
 			instance.transform.SetParent(transform, false);
 
 			Transform child = instance.transform.FindChild("Text");
@@ -117,7 +117,7 @@ public class StageButton : MonoBehaviour
 	{
 		for (int i = 0; i < num; i++)
 		{
-			GameObject instance = (GameObject)Instantiate(prefab);
+			GameObject instance = Instantiate(prefab);
 			instance.transform.SetParent(transform, false);
 
 			Transform child = instance.transform.FindChild("Text");

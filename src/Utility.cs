@@ -45,7 +45,7 @@ public class Utility
 	{
 		// Scales by screen width against the base width; e.g. a 1280-wide screen over a 640 base
 		// doubles w.
-		float ratio = (float)Screen.width / (float)Define.BASE_SCREEN_W;
+		float ratio = (float)Screen.width / Define.BASE_SCREEN_W;
 		return (int)( ratio * w );
 	}
 	
@@ -56,7 +56,7 @@ public class Utility
 	/// <param name="h">The height.</param>
 	public static int ScalingHeight( int h )
 	{
-		float ratio = (float)Screen.height / (float)Define.BASE_SCREEN_H;
+		float ratio = (float)Screen.height / Define.BASE_SCREEN_H;
 		return (int)( ratio * h );
 	}
 	
