@@ -96,11 +96,10 @@ public class MenuSupport : MonoBehaviour
 		};
 		
 		// おてつだいでクリア
-		Analytics analytics = Singleton<Analytics>.Instance;
 		// Read before ReleaseStage runs, so the event records the stage that was skipped.
 		string stage = Singleton<SaveManager>.Instance.Stage.ReleaseLevel.ToString();
 		string label = _Type == HelpType.Twitter ? "Twitter" : "Video";
-		analytics.SendEvent("Skip", stage, label, 0);
+		Singleton<Analytics>.Instance.SendEvent("Skip", stage, label, 0);
 		
 		Singleton<SoundManager>.Instance.PlaySe(SoundManager.Se.Decide);
 				

@@ -194,11 +194,9 @@ public class SaveManager : Singleton<SaveManager>
 
 
 				// バージョンによる自動修正
-				int version = Config.Version;
-
 				// Each case patches saves of one old version; the new version tag reaches the disk
 				// only on the next Save.
-				switch (version)
+				switch (Config.Version)
 				{
 				case 1:
 						// 52面クリア後に55面が解放されない不具合の修正
